@@ -173,8 +173,11 @@ namespace TalvaTia
         {
             base.OnFontChanged(e);
             // Whatever font is assigned, this control and both inner controls end up with the
-            // default text box font.
-            this.Font = WelvifenTools.DefaultTextBoxFont();
+            // default text box font. It is assigned only when it differs, since Mono raises
+            // FontChanged for every new Font instance, equal or not.
+            Font font = WelvifenTools.DefaultTextBoxFont();
+            if (!font.Equals(this.Font))
+                this.Font = font;
             comboBox.Font =  Font;
             textBox.Font = Font;
         }

@@ -42,9 +42,11 @@ namespace TalvaTia
 			{
 				case ContentAlignment.BottomCenter:
 					left = ( width - childWidth ) / 2;
+					top = height - childHeight;
 					break;
 				case ContentAlignment.BottomRight:
 					left = width - childWidth;
+					top = height - childHeight;
 					break;
 				case ContentAlignment.MiddleLeft:
 					top = ( height - childHeight ) / 2;
@@ -57,16 +59,14 @@ namespace TalvaTia
 					left = width - childWidth;
 					top = ( height - childHeight ) / 2;
 					break;
-				case ContentAlignment.TopLeft:
+				case ContentAlignment.BottomLeft:
 					top = height - childHeight;
 					break;
 				case ContentAlignment.TopCenter:
 					left = ( width - childWidth ) / 2;
-					top = height - childHeight;
 					break;
 				case ContentAlignment.TopRight:
 					left = width - childWidth;
-					top = height - childHeight;
 					break;
 			}
 		}
@@ -96,10 +96,12 @@ namespace TalvaTia
 				case ContentAlignment.BottomCenter:
 					alignHor = StringAlignment.Center; alignVer = StringAlignment.Far;
 					left = ( width ) / 2;
+					top = height;
 					break;
 				case ContentAlignment.BottomRight:
 					alignHor = StringAlignment.Far; alignVer = StringAlignment.Far;
 					left = width;
+					top = height;
 					break;
 				case ContentAlignment.MiddleLeft:
 					alignVer = StringAlignment.Center;
@@ -115,19 +117,17 @@ namespace TalvaTia
 					left = width;
 					top = ( height ) / 2;
 					break;
-				case ContentAlignment.TopLeft:
-					alignVer = StringAlignment.Near;
+				case ContentAlignment.BottomLeft:
+					alignVer = StringAlignment.Far;
 					top = height;
 					break;
 				case ContentAlignment.TopCenter:
 					alignHor = StringAlignment.Center; alignVer = StringAlignment.Near;
 					left = ( width ) / 2;
-					top = height;
 					break;
 				case ContentAlignment.TopRight:
 					alignHor = StringAlignment.Far; alignVer = StringAlignment.Near;
 					left = width;
-					top = height;
 					break;
 			}
 			if ( fmt != null )
@@ -152,13 +152,17 @@ namespace TalvaTia
 		}
 
 		/// <summary>
-		/// Takes the data from RetreivePixels; copies the buffer back, then unlocks.
+		/// Takes the data from RetreivePixels; copies the buffer back, unlocks, and hands back a
+		/// copy of the result in bmp.
 		/// </summary>
 		public static void ReleasePixels( ref Bitmap bmp, ref BitmapData data, byte[] pixels )
 		{
 			IntPtr dst = data.Scan0;
 			Marshal.Copy( pixels, 0, dst, bmp.Width * bmp.Height * 4 );
 			bmp.UnlockBits( data );
+			// Under Mono, libgdiplus goes on drawing a bitmap as it was when a Graphics was first
+			// made on it, whatever LockBits wrote later; a copy is drawn as written.
+			bmp = (Bitmap)bmp.Clone();
 		}
 
 		/// <summary>

@@ -251,7 +251,7 @@ namespace TalvaTia
 			if (PanelScroller == null)
 				return;
 
-			if (PanelScroller.VScrollMode == ScrollMode.Pixel)
+			if (PanelScroller.VScrollMode == WelvifenPanelVScrollMode.WholePanel)
 			{
 				// In pixel mode Value is the panel's offset, so the panel's Top becomes -Value.
 				int newTop = -Value;
