@@ -222,6 +222,8 @@ namespace TalvaTia
 
 				gr.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 				gr.DrawString(Text, Font, br, textLeft, textTop, format);
+				br.Dispose();
+				format.Dispose();
 			}
 		}
 
@@ -236,7 +238,12 @@ namespace TalvaTia
 
 		protected override void OnMouseUp(MouseEventArgs me)
 		{
-			if (!over) return;
+			if (!over)
+			{
+				// A press dragged onto a transparent pixel is released there without a MouseUp.
+				state = WelvifenButtonState.Normal;
+				return;
+			}
 			state = WelvifenButtonState.Over;
 			base.OnMouseUp (me);
 		}

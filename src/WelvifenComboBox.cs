@@ -142,8 +142,9 @@ namespace TalvaTia
             set
             {
                 button.Image = value;
-                // The button width follows the image width, so value must not be null.
-                button.Width = value.Width;
+                // The button width follows the image width; a null image leaves it as it is.
+                if (value != null)
+                    button.Width = value.Width;
             }
         }
         public Image ButtonImageDown
@@ -224,7 +225,7 @@ namespace TalvaTia
             get { return comboBox.DropDownStyle; }
             set 
             {
-                comboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+                comboBox.DropDownStyle = value;
             }
         }
 

@@ -27,13 +27,13 @@ namespace TalvaTia
         public Image BackgroundImageTop
         {
             get { return this._backgroundImageTop; }
-            set { _backgroundImageTop = value; }
+            set { _backgroundImageTop = value; Invalidate(); }
         }
 
         public Image BackgroundImageClient
         {
             get { return this._backgroundImageClient; }
-            set { _backgroundImageClient = value; }
+            set { _backgroundImageClient = value; Invalidate(); }
         }
         public ImageStyle BackImageStyle
         {

@@ -239,6 +239,8 @@ namespace TalvaTia
 
 				gr.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
 				gr.DrawString(Text, Font, br, textLeft, textTop, format);
+				br.Dispose();
+				format.Dispose();
 			}
 
             // This invalidates the overlaid control after every paint, so it repaints over this

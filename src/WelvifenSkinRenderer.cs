@@ -202,7 +202,7 @@ namespace TalvaTia
                             case ImageType.Down: retImage = CopyBitmapTo32bits(Resources.btn_huge_down); break;
                             case ImageType.Over: retImage = CopyBitmapTo32bits(Resources.btn_huge_over); break;
                             case ImageType.DownOver: retImage = CopyBitmapTo32bits(Resources.btn_huge_down_over); break;
-                            case ImageType.Disabled: retImage = CopyBitmapTo32bits(Resources.btn_huge_up); break;
+                            case ImageType.Disabled: retImage = CopyBitmapTo32bits(Resources.btn_huge_disabled); break;
                         }
                         ret = DrawIcon(retImage, icon, iconPosition);
                     }
@@ -271,7 +271,7 @@ namespace TalvaTia
             // (-1, -1) asks for a centred icon and never grows the canvas. Any other position that
             // overflows it does.
             bool iconOnFlag = iconFlag && ((pos.X == -1 && pos.Y == -1) ||
-                                           (pos.X >= 0 && pos.X <= w - ico.Width && pos.Y >= 0 && pos.Y < h - ico.Height));
+                                           (pos.X >= 0 && pos.X <= w - ico.Width && pos.Y >= 0 && pos.Y <= h - ico.Height));
 
             // Growth keeps both the skin and the icon on the canvas. For example, a 60x20 skin
             // with a 16x16 icon at (-4, 2) becomes a 64x20 canvas with the skin shifted 4 px right
@@ -353,7 +353,7 @@ namespace TalvaTia
                 pos.Y = (bmp.Height - ico.Height) / 2;
             }
 
-            if (pos.X >= 0 && pos.X <= bmp.Width - ico.Width && pos.Y >= 0 && pos.Y < bmp.Height - ico.Height)
+            if (pos.X >= 0 && pos.X <= bmp.Width - ico.Width && pos.Y >= 0 && pos.Y <= bmp.Height - ico.Height)
             {
                 Graphics g = Graphics.FromImage(bmp);
                 g.DrawImage(ico, new Rectangle(pos, ico.Size), new Rectangle(0, 0, ico.Width, ico.Height), GraphicsUnit.Pixel);

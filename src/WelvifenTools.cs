@@ -261,13 +261,16 @@ namespace TalvaTia
 					workPixels[ 4 * ( ( y + 1 ) * width - 1 ) + 3 ] = newAlpha_1;
 			}
 
+			Bitmap lockedBmp = workBmp;
 			ReleasePixels( ref workBmp, ref workData, workPixels );
+			lockedBmp.Dispose();
 			// Offset one pixel up and left so the outline surrounds the image drawn next.
 			gr.DrawImage( 
 				workBmp, 
 				new Rectangle( rctDst.X - 1, rctDst.Y - 1, width, height ), 
 				new Rectangle( 0, 0, width, height ),
 				GraphicsUnit.Pixel );
+			workBmp.Dispose();
 			gr.InterpolationMode = InterpolationMode.HighQualityBicubic;
 			gr.DrawImage( bmp, rctDst, rctSrc, GraphicsUnit.Pixel );
 		}

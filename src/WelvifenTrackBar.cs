@@ -265,25 +265,27 @@ namespace TalvaTia
 		private void SetMaximum(int val)
 		{
 			_maximum = val;
+			SetValue(_value);
 			Invalidate();
 		}
 
 		private void SetMinimum(int val)
 		{
 			_minimum = val;
+			SetValue(_value);
 			Invalidate();
 		}
 
 		private void SetValue(int val)
 		{
-			// The comparison happens before clamping. An out-of-range request that clamps back to
-			// the current value still raises Scroll and ValueChanged.
-			if (_value == val)
-				return;
+			// The comparison happens after clamping, so a request that clamps back to the current
+			// value raises neither Scroll nor ValueChanged.
 			if (val < Minimum)
 				val = Minimum;
 			if (val > Maximum)
 				val = Maximum;
+			if (_value == val)
+				return;
 			
 			_value = val;
 			// Scroll and the scrolling-begin logic run before ValueChanged.
@@ -475,7 +477,7 @@ namespace TalvaTia
 			// This uses integer spacing, so the last tick can fall short of lastTickPos. For
 			// example, range 100 with TickFrequency 10 over 200 px gives 10 steps of 20 px and 11
 			// ticks.
-			int tickDist = (lastTickPos - firstTickPos) / ticksNum;
+			int tickDist = (lastTickPos - firstTickPos) / Math.Max(ticksNum, 1);
 			// (Height + knob height) / 2 is the bottom edge of the knob, so the ticks start just
 			// below it.
 			int hTick = (Height + _imageKnobNorm.Height) / 2;
@@ -506,6 +508,8 @@ namespace TalvaTia
 		{
 			get
 			{
+				if (_imageKnobNorm == null)
+					return new Rectangle();
 				int left = 8;
 				// The hit area keeps an 8 px margin on each side and is as tall as the knob.
 				int top = (Height - _imageKnobNorm.Height) / 2;
@@ -536,6 +540,8 @@ namespace TalvaTia
 		{
 			get
 			{
+				if (_imageKnobNorm == null)
+					return new Rectangle();
 				// For example, Width 228, range 0..100, Value 50 and a 20 px knob give X = 14 - 10
 				// + 50 * 200 / 100 = 104.
 				Point pt = new Point(firstTickPos - _imageKnobNorm.Width / 2 +
@@ -586,9 +592,9 @@ namespace TalvaTia
                 // Within 10 px of LockingValue's position, the knob snaps there.
                 if (lockingPos > -1 && Math.Abs(delX - lockingPos) < 10)
                     delX = lockingPos;
-				// This inverts knobRect. With delX 104, a 20 px knob, range 100 and width 200:
-				// (104 - 14 + 10) * 100 / 200 = 50.
-				int value = (int)Math.Round((double)((delX - firstTickPos + _imageKnobNorm.Width / 2) * relativeMaximum) / (double)ticksWidth);
+				// This inverts knobRect. With delX 104, a 20 px knob, range 0..100 and width 200:
+				// 0 + (104 - 14 + 10) * 100 / 200 = 50.
+				int value = Minimum + (int)Math.Round((double)((delX - firstTickPos + _imageKnobNorm.Width / 2) * relativeMaximum) / (double)ticksWidth);
 
 				if (value < Minimum)
 					value = Minimum;

@@ -136,6 +136,8 @@ namespace TalvaTia
 		private void InitializeComponent()
 		{
 			components = new Container();
+			components.Add(timerIdle);
+			components.Add(timerMousePressed);
 		}
 
 		#region ¬≈—№ —ќЅ“¬≈ЌЌџ…  ќƒ мен¤ющий¬ Ќј¬ј…Ўи…—я
@@ -928,9 +930,9 @@ namespace TalvaTia
 
 				int barHeight_private = barHeight; // не включая верх/низ беги¤чего двигающегос¤
 
-				// Thumb height in proportion to the range. Multiplication comes first to keep
-				// integer precision. Example: 273 * 300 / 1000 = 81.
-				return barHeight_private * Height / (Maximum - Minimum);
+				// Thumb height is the LargeChange share of the range. Multiplication comes first
+				// to keep integer precision. Example: 273 * 300 / 1000 = 81.
+				return barHeight_private * LargeChange / (Maximum - Minimum);
 			}
 		}
 
@@ -1296,7 +1298,7 @@ namespace TalvaTia
 				{
 					// тут нахожусь если действительно тащу
 					TimeSpan ts = DateTime.Now - dtMouseLeftDown;
-					int dmilliseconds = ts.Milliseconds + 1000 * ts.Seconds;
+					int dmilliseconds = (int)ts.TotalMilliseconds;
 
 					if (dmilliseconds > SystemInformation.MouseHoverTime)
 					{
@@ -1571,10 +1573,10 @@ namespace TalvaTia
 				return;
 
 
-			// Turning Scrolling off and on again restarts the idle timer. During a burst each
-			// change therefore raises ScrollingEnd followed by ScrollingBegin.
-			Scrolling = false;
-
+			// Restarting the idle timer keeps a burst going, so ScrollingBegin and ScrollingEnd
+			// fire once around it.
+			timerIdle.Stop();
+			timerIdle.Start();
 			Scrolling = true;
 
 

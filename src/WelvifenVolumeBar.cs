@@ -249,7 +249,8 @@ namespace TalvaTia
 		}
 
 		/// <summary>
-		/// True inside indicatorRect when Y is at least H - X * H / W, with X taken as given.
+		/// True inside indicatorRect when Y is at least H - x * H / W, with x taken from the
+		/// indicator's left edge.
 		/// </summary>
 		private bool OverTriangle(int X, int Y)
 		{
@@ -257,7 +258,7 @@ namespace TalvaTia
 			Rectangle ir = indicatorRect;
 			if ( WelvifenTools.OverRectangle( X, Y, ir ) )
 			{
-				res = Y >= ir.Height - (int)( (double)(X * ir.Height) / (double)(ir.Width) );
+				res = Y >= ir.Height - (int)( (double)((X - ir.Left) * ir.Height) / (double)(ir.Width) );
 			}
 			return res;
 		}
@@ -321,8 +322,8 @@ namespace TalvaTia
 				if (smallWidth < _imageEmpty.Width)
 				{
 					g.DrawImage(_imageEmpty, 
-						new Rectangle(r.Left + smallWidth, r.Top, _imageEmpty.Width - smallWidth - 1, _imageEmpty.Height),
-						new Rectangle(smallWidth, 0, _imageEmpty.Width - smallWidth - 1, _imageEmpty.Height),
+						new Rectangle(r.Left + smallWidth, r.Top, _imageEmpty.Width - smallWidth, _imageEmpty.Height),
+						new Rectangle(smallWidth, 0, _imageEmpty.Width - smallWidth, _imageEmpty.Height),
 						GraphicsUnit.Pixel);
 				}
 			}

@@ -74,6 +74,24 @@ namespace TalvaTia.Tests
                 Ui.Mouse(bar, "OnMouseUp", 100, 16);
                 Assert.Equal(50, bar.Value);
 
+                // The drag counts from Minimum, and a bound moved past Value takes Value along.
+                bar.LockingValue = -1;
+                bar.Minimum = 20;
+                bar.Maximum = 120;
+                bar.Value = 70;
+                Cursor.Position = new Point(300, 300);
+                Ui.Pump(50);
+                Ui.Mouse(bar, "OnMouseDown", 4 + 100 + 10, 16);
+                Cursor.Position = new Point(340, 300);
+                Ui.Pump(100);
+                Ui.Mouse(bar, "OnMouseUp", 100, 16);
+                Assert.Equal(90, bar.Value);
+                bar.Maximum = 60;
+                Assert.Equal(60, bar.Value);
+                bar.Maximum = 120;
+                bar.Minimum = 80;
+                Assert.Equal(80, bar.Value);
+
                 Bitmap given = Ui.Fill(50, 4, Color.Red);
                 bar.ImageBar = given;
                 bar.Width = 300;
@@ -95,6 +113,25 @@ namespace TalvaTia.Tests
                 int red = Color.Red.ToArgb();
                 Assert.Equal(new[] { red, red, red }, new[] { bmp.GetPixel(14, 27).ToArgb(), bmp.GetPixel(34, 27).ToArgb(), bmp.GetPixel(214, 27).ToArgb() });
                 Assert.NotEqual(red, bmp.GetPixel(15, 27).ToArgb());
+
+                // A frequency beyond the range leaves the first tick alone.
+                bar.TickFrequency = 200;
+                bar.DrawToBitmap(bmp, new Rectangle(0, 0, bar.Width, bar.Height));
+                Assert.Equal(new[] { true, false }, new[] { bmp.GetPixel(14, 27).ToArgb() == red, bmp.GetPixel(34, 27).ToArgb() == red });
+            }
+        }
+
+        [Fact]
+        public void TrackBar_WithoutAKnobImageIgnoresThePointer()
+        {
+            WelvifenTrackBar bar = new WelvifenTrackBar();
+            bar.Width = 228;
+            using (Ui.Show(bar))
+            {
+                Ui.Mouse(bar, "OnMouseMove", 100, 16, MouseButtons.None);
+                Ui.Mouse(bar, "OnMouseDown", 20, 16);
+                Ui.Mouse(bar, "OnMouseUp", 20, 16);
+                Assert.Equal(50, bar.Value);
             }
         }
 

@@ -54,6 +54,8 @@ namespace TalvaTia.Tests
 
                 combo.ButtonImage = new Bitmap(30, 35);
                 Assert.Equal(30, combo.ButtonWidth);
+                combo.ButtonImage = null;
+                Assert.Equal(30, combo.ButtonWidth);
                 combo.Font = new Font(FontFamily.GenericSerif, 20f);
                 Assert.Equal(WelvifenTools.DefaultTextBoxFont(), combo.Font);
                 Assert.Equal(WelvifenTools.DefaultTextBoxFont(), typed.Font);

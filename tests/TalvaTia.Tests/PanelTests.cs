@@ -124,7 +124,7 @@ namespace TalvaTia.Tests
                 bar.Value = -5;
                 bar.Value = 2000;
                 Ui.Pump(400);
-                Assert.Equal(new[] { "scroll 0", "begin", "scroll 700", "end", "begin", "end" }, events.ToArray());
+                Assert.Equal(new[] { "scroll 0", "begin", "scroll 700", "end" }, events.ToArray());
 
                 bar.Value = 0;
                 Ui.Mouse(bar, "OnMouseDown", 7, 292);
@@ -147,6 +147,14 @@ namespace TalvaTia.Tests
                 bar.SetValueWithoutScrollingEvent(650, 800);
                 Assert.Equal(500, bar.Value);
                 Assert.Empty(events);
+
+                // The thumb is the LargeChange share of the track, so a press below it pages.
+                bar.Maximum = 100;
+                bar.LargeChange = 20;
+                bar.Value = 0;
+                Ui.Mouse(bar, "OnMouseDown", 7, 200);
+                Ui.Mouse(bar, "OnMouseUp", 7, 200);
+                Assert.Equal(20, bar.Value);
             }
         }
     }

@@ -11,6 +11,7 @@ namespace TalvaTia.Tests
     {
         static readonly int Normal = Color.FromArgb(0xA0, 0xA0, 0xA0).ToArgb();
         static readonly int Down = Color.FromArgb(0x70, 0x70, 0x70).ToArgb();
+        static readonly int Disabled = Color.FromArgb(0xD8, 0xD8, 0xD8).ToArgb();
         static readonly int Cap = Color.FromArgb(0xC8, 0xC8, 0xC8).ToArgb();
         static readonly int Middle = Color.FromArgb(0xE0, 0xE0, 0xE0).ToArgb();
 
@@ -84,7 +85,9 @@ namespace TalvaTia.Tests
             {
                 Assert.Equal(Normal, WelvifenSkinRenderer.RenderButtonImages(button, Size.Tab, Type.Over).GetPixel(0, 0).ToArgb());
                 Assert.Equal(Down, WelvifenSkinRenderer.RenderButtonImages(button, Size.Tab, Type.Disabled).GetPixel(0, 0).ToArgb());
-                Assert.Equal(new System.Drawing.Size(120, 48), WelvifenSkinRenderer.RenderButtonImages(button, Size.Huge, Type.Disabled).Size);
+                Bitmap hugeDisabled = WelvifenSkinRenderer.RenderButtonImages(button, Size.Huge, Type.Disabled);
+                Assert.Equal(new System.Drawing.Size(120, 48), hugeDisabled.Size);
+                Assert.Equal(Disabled, hugeDisabled.GetPixel(0, 0).ToArgb());
                 // ByHeight takes the largest skin no taller than the control.
                 button.PreRendered = true;
                 int[] heights = { 23, 31, 32, 48 };
