@@ -14,7 +14,10 @@ namespace TalvaTia.Tests
     {
         public static Form Show(params Control[] controls)
         {
+            // Pinned to the corner, clear of the screen points the drag tests move the pointer to.
             Form form = new Form();
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = Point.Empty;
             form.Controls.AddRange(controls);
             form.Show();
             Pump(50);
