@@ -255,7 +255,7 @@ namespace TalvaTia
 
 			if (PanelScroller.VScrollMode == WelvifenPanelVScrollMode.WholePanel)
 			{
-				// In pixel mode Value is the panel's offset, so the panel's Top becomes -Value.
+				// In WholePanel mode Value is the panel's offset, so the panel's Top becomes -Value.
 				int newTop = -Value;
 
 				// The Top anchor is dropped, leaving only Left and Right, before the panel is

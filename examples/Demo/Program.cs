@@ -22,7 +22,8 @@ namespace Demo
         {
             Bitmap bmp = new Bitmap(width, height);
             using (Graphics g = Graphics.FromImage(bmp))
-                g.FillEllipse(new SolidBrush(color), 0, 0, width - 1, height - 1);
+            using (SolidBrush brush = new SolidBrush(color))
+                g.FillEllipse(brush, 0, 0, width - 1, height - 1);
             return bmp;
         }
 
