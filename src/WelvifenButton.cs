@@ -187,10 +187,9 @@ namespace TalvaTia
 				}
 				else
 				{
-					Color back = BackColor;
 					// A transparent BackColor leaves whatever was painted beneath the control.
 					if (BackColor != Color.Transparent)
-						gr.Clear(back);
+						gr.Clear(BackColor);
 				}
 			}
 			// When enabled, each state uses its own picture: Normal uses Image, Over uses
@@ -200,11 +199,11 @@ namespace TalvaTia
 				_imageOver : _imageDown)) : ((_imageDisabled != null) ? _imageDisabled : Image);
 			if (im != null)
 			{
-				int Left = 0;
-				int Top = 0;
-					WelvifenTools.AlignmentToPosition(ref Left, ref Top, ImageAlign, Width, Height, im.Width, im.Height);
+				int imageLeft = 0;
+				int imageTop = 0;
+					WelvifenTools.AlignmentToPosition(ref imageLeft, ref imageTop, ImageAlign, Width, Height, im.Width, im.Height);
 
-				gr.DrawImage(im, Left, Top, im.Width, im.Height);
+				gr.DrawImage(im, imageLeft, imageTop, im.Width, im.Height);
 			}
 
 			if (Text!="")
@@ -272,14 +271,14 @@ namespace TalvaTia
 				int alignY = 0;
 				WelvifenTools.AlignmentToPosition(ref alignX, ref alignY, ImageAlign, Width, Height, Image.Width, Image.Height);
 
-				int alignD = alignX + Image.Width;
-				int alignLower = alignY + Image.Height;
+				int alignRight = alignX + Image.Width;
+				int alignBottom = alignY + Image.Height;
 
 				int X = me.X;
 				int Y = me.Y;
 
-				if (X < alignX || X >= alignD || Y < alignY
-					|| Y >= alignLower)
+				if (X < alignX || X >= alignRight || Y < alignY
+					|| Y >= alignBottom)
 				{
 					_over = false;
 				}

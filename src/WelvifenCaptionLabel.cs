@@ -33,8 +33,7 @@ namespace TalvaTia
         #region Constructor
         public WelvifenCaptionLabel()
         {
-            ControlStyles s = ControlStyles.SupportsTransparentBackColor;
-            this.SetStyle(s, true);
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
             // Required for Windows Form Designer support
             this.InitializeComponent();

@@ -219,11 +219,11 @@ namespace TalvaTia
 				_imageOver : _imageDown)) : ((_imageDisabled != null) ? _imageDisabled : Image);
 			if (im != null)
 			{
-				int Left = 0;
-				int Top = 0;
-				WelvifenTools.AlignmentToPosition(ref Left, ref Top, ImageAlign, Width, Height, im.Width, im.Height);
+				int imageLeft = 0;
+				int imageTop = 0;
+				WelvifenTools.AlignmentToPosition(ref imageLeft, ref imageTop, ImageAlign, Width, Height, im.Width, im.Height);
 
-				gr.DrawImage(im, Left, Top, im.Width, im.Height);
+				gr.DrawImage(im, imageLeft, imageTop, im.Width, im.Height);
 			}
 
 			if (Text!="")
@@ -258,13 +258,13 @@ namespace TalvaTia
             if (BackgroundControl != null)
                 if (BackgroundControl.GetType().FullName == "TalvaTia.WelvifenSpeedButton")
                 {
-                    WelvifenSpeedButton csbt = BackgroundControl as WelvifenSpeedButton;
+                    WelvifenSpeedButton speedButton = BackgroundControl as WelvifenSpeedButton;
                     switch (type)
                     {
-                        case BCEventType.MDown:  csbt.InvokeMouseDown(me);  break;
-                        case BCEventType.MUp:    csbt.InvokeMouseUp(me);    break;
-                        case BCEventType.MMove:  csbt.InvokeMouseMove(me);  break;
-                        case BCEventType.MLeave: csbt.InvokeMouseLeave();   break;
+                        case BCEventType.MDown:  speedButton.InvokeMouseDown(me);  break;
+                        case BCEventType.MUp:    speedButton.InvokeMouseUp(me);    break;
+                        case BCEventType.MMove:  speedButton.InvokeMouseMove(me);  break;
+                        case BCEventType.MLeave: speedButton.InvokeMouseLeave();   break;
                     }
                     
                 }
@@ -324,14 +324,14 @@ namespace TalvaTia
 				int alignY = 0;
 				WelvifenTools.AlignmentToPosition(ref alignX, ref alignY, ImageAlign, Width, Height, Image.Width, Image.Height);
 
-				int alignD = alignX + Image.Width;
-				int alignLower = alignY + Image.Height;
+				int alignRight = alignX + Image.Width;
+				int alignBottom = alignY + Image.Height;
 
 				int X = me.X;
 				int Y = me.Y;
 
-				if (X < alignX || X >= alignD || Y < alignY
-					|| Y >= alignLower)
+				if (X < alignX || X >= alignRight || Y < alignY
+					|| Y >= alignBottom)
 				{
 					_over = false;
 				}
