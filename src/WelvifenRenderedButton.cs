@@ -13,10 +13,10 @@ namespace TalvaTia
     public class WelvifenRenderedButton : WelvifenButton
     {        
         /// <summary>
-        /// A public field that hides the base member. RenderButton stores the down-over image here.
+        /// A public field; RenderButton stores the down-over image here.
         /// </summary>
         [Browsable(false)]
-        new public Image ImageDownOver;
+        public Image ImageDownOver;
         private Image _imageIcon;
         private Image _imageIconDown;
         private Image _imageIconOver;
@@ -172,7 +172,6 @@ namespace TalvaTia
         /// </summary>
         private Image GetImage(Image img)
         {
-            // Returns null in design mode, otherwise the given image.
             if (this.DesignMode)
                 return null;
             return img;
@@ -184,7 +183,6 @@ namespace TalvaTia
             if (bmp != null)
             {
                 bmp.Dispose();
-                bmp = null;
             }
         }
         private void ClearImages()

@@ -265,7 +265,7 @@ namespace TalvaTia
             int height = maxHeight;
 
             int w = width;
-            int h = height; ;
+            int h = height;
 
             bool iconFlag = ico != null;
             // (-1, -1) asks for a centred icon and never grows the canvas. Any other position that
@@ -445,25 +445,24 @@ namespace TalvaTia
             graphics.Clear(Color.FromArgb(0, 0, 0, 0));
 
             int x = 0;
-            // In these render methods y holds a width, not a vertical position.
-            int y = bmpLeft.Width;
+            int w = bmpLeft.Width;
             int h = bmpLeft.Height;
 
-            graphics.DrawImage(bmpLeft, new Rectangle(x, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpLeft, new Rectangle(x, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
 
             //middle
             x = bmpLeft.Width;
             // The middle run spans from the end of the left cap to the start of the right cap.
-            y = width - bmpRight.Width;
+            w = width - bmpRight.Width;
 
-            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, y, bmpMid);
+            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, w, bmpMid);
 
             //right
             x = width - bmpRight.Width;
-            y = bmpRight.Width;
+            w = bmpRight.Width;
             h = bmpRight.Height;
 
-            graphics.DrawImage(bmpRight, new Rectangle(x, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpRight, new Rectangle(x, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
             graphics.Dispose();
 
             return bmp;
@@ -483,28 +482,28 @@ namespace TalvaTia
             graphics.Clear(Color.FromArgb(0, 0, 0, 0));
 
             int x;
-            int y;
+            int w;
             int h;
 
             if (!textBox.CutLeftEdge)
             {
-                y = bmpLeft.Width;
+                w = bmpLeft.Width;
                 h = bmpLeft.Height;
-                graphics.DrawImage(bmpLeft, new Rectangle(0, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+                graphics.DrawImage(bmpLeft, new Rectangle(0, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
             }
 
             // A cut edge skips that cap and lets the middle run reach the control's edge.
             x = textBox.CutLeftEdge ? 0 : bmpLeft.Width;
-            y = textBox.CutRightEdge ? textBox.Width : textBox.Width - bmpRight.Width;
+            w = textBox.CutRightEdge ? textBox.Width : textBox.Width - bmpRight.Width;
 
-            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, y, bmpMid);
+            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, w, bmpMid);
 
             if (!textBox.CutRightEdge)
             {
                 x = textBox.Width - bmpRight.Width;
-                y = bmpRight.Width;
+                w = bmpRight.Width;
                 h = bmpRight.Height;
-                graphics.DrawImage(bmpRight, new Rectangle(x, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+                graphics.DrawImage(bmpRight, new Rectangle(x, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
             }
 
             graphics.Dispose();
@@ -528,30 +527,30 @@ namespace TalvaTia
             graphics.Clear(Color.FromArgb(0, 0, 0, 0));
 
             int x;
-            int y = bmpLeft.Width;
+            int w = bmpLeft.Width;
             int h = bmpLeft.Height;
-            graphics.DrawImage(bmpLeft, new Rectangle(0, 0, y, panel.Height), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpLeft, new Rectangle(0, 0, w, panel.Height), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
 
             x = bmpLeft.Width;
-            y = panel.Width - bmpRight.Width;
+            w = panel.Width - bmpRight.Width;
             h = panel.Height;
             int partWidth = bmpMid.Width;
             int partHeight = bmpMid.Height;
 
             Rectangle recDest = new Rectangle(0, 0, partWidth, h);
-            for (int i = x; i < y; i += partWidth)
+            for (int i = x; i < w; i += partWidth)
             {
                 recDest.X = i;
-                if (y - i < partWidth) recDest.Width = y - i;
+                if (w - i < partWidth) recDest.Width = w - i;
                 // The last tile is cropped, since its source width equals its destination width.
                 // For example, a panel 100 wide with caps of 10 and a middle of 30 draws tiles at
                 // 10, 40 and 70, the last one 20 px wide.
                 graphics.DrawImage(bmpMid, recDest, new Rectangle(0, 0, recDest.Width, partHeight), GraphicsUnit.Pixel);
             }
             x = panel.Width - bmpRight.Width;
-            y = bmpRight.Width;
+            w = bmpRight.Width;
             h = bmpRight.Height;
-            graphics.DrawImage(bmpRight, new Rectangle(x, 0, y, panel.Height), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpRight, new Rectangle(x, 0, w, panel.Height), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
             graphics.Dispose();
 
             return bmp;
@@ -573,21 +572,21 @@ namespace TalvaTia
             graphics.Clear(Color.FromArgb(0, 0, 0, 0));
 
             int x;
-            int y = bmpLeft.Width;
+            int w = bmpLeft.Width;
             int h = bmpLeft.Height;
 
-            graphics.DrawImage(bmpLeft, new Rectangle(0, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpLeft, new Rectangle(0, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
 
             x = bmpLeft.Width;
-            y = width - bmpRight.Width;
+            w = width - bmpRight.Width;
 
-            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, y, bmpMid);
+            WelvifenTools.DrawHorizontallyTiledImage(graphics, x, w, bmpMid);
 
             x = width - bmpRight.Width;
-            y = bmpRight.Width;
+            w = bmpRight.Width;
             h = bmpRight.Height;
 
-            graphics.DrawImage(bmpRight, new Rectangle(x, 0, y, h), new Rectangle(0, 0, y, h), GraphicsUnit.Pixel);
+            graphics.DrawImage(bmpRight, new Rectangle(x, 0, w, h), new Rectangle(0, 0, w, h), GraphicsUnit.Pixel);
             graphics.Dispose();
 
             return bmp;
