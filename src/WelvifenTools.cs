@@ -390,10 +390,7 @@ namespace TalvaTia
 
 		public static string TrimStringEllipsis( string original, Control ctrl, int width )
 		{
-			Font fnt = ctrl.Font;
-			Graphics gr = WelvifenTools.getMeasureGraphics( ctrl );
-			string result = TrimStringEllipsis( original, gr, fnt, width );
-			return result;
+			return TrimStringEllipsis( original, WelvifenTools.getMeasureGraphics( ctrl ), ctrl.Font, width );
 		}
 		/// <summary>
 		/// Returns original if it fits; otherwise drops characters until the rest plus "..." fits

@@ -525,11 +525,9 @@ namespace TalvaTia
 			{
 				if (_imageBar != null)
 				{
-					Point pt;
 					if (!_imageBar.Size.IsEmpty)
 					{
-						pt = new Point(8, (Height - _imageBar.Height) / 2);
-						return new Rectangle(pt.X, pt.Y, Width - 16, _imageBar.Height);
+						return new Rectangle(8, (Height - _imageBar.Height) / 2, Width - 16, _imageBar.Height);
 					}
 				}
 				return new Rectangle();
@@ -560,8 +558,7 @@ namespace TalvaTia
 			{
 				X -= rKnob.X;
 				Y -= rKnob.Y;
-				Bitmap bmp = _imageKnobNorm;
-				result = bmp.GetPixel(X, Y).A > 0;
+				result = _imageKnobNorm.GetPixel(X, Y).A > 0;
 			}
 			return result;
 		}
@@ -623,7 +620,7 @@ namespace TalvaTia
 				Cursor = Cursors.Hand;
 			else
 				Cursor = Capture ? Cursor : Cursors.Default;
-			over = overBar ? true : overKnob;
+			over = overBar || overKnob;
 			Invalidate(knobRect);
 		}
 
