@@ -301,21 +301,21 @@ namespace TalvaTia
 		public void SetValueWithoutScrollingEvent(int val, int height)
 		{
 			// точно высота
-			int visibleHeight
+			int contentHeight
 				= height;
 
 			// Requires a Parent. Here height is the content height, and the upper limit is that
 			// height minus the parent's inner height. Example: 1000 - (300 - 10 - 10) = 720.
 			// Neither Scroll nor a repaint follows.
-			int _actualHeight = this.Parent.Height
+			int parentInnerHeight = this.Parent.Height
 					- this.Parent.Padding.Top - this.Parent.Padding.Bottom;
 
-			int actualHeight = visibleHeight - _actualHeight;
+			int upperLimit = contentHeight - parentInnerHeight;
 
 			if (val < Minimum)
 				val = Minimum;
-			if (val > actualHeight)
-				val = actualHeight;
+			if (val > upperLimit)
+				val = upperLimit;
 
 			_value = val;
 		}
@@ -928,11 +928,11 @@ namespace TalvaTia
 				if (Maximum == Minimum)
 					return 0;
 
-				int barHeight_private = barHeight; // не включая верх/низ беги¤чего двигающегос¤
+				int barH = barHeight; // не включая верх/низ беги¤чего двигающегос¤
 
 				// Thumb height is the LargeChange share of the range. Multiplication comes first
 				// to keep integer precision. Example: 273 * 300 / 1000 = 81.
-				return barHeight_private * LargeChange / (Maximum - Minimum);
+				return barH * LargeChange / (Maximum - Minimum);
 			}
 		}
 
@@ -959,10 +959,10 @@ namespace TalvaTia
 				// When the minimum height inflates the thumb, the extra is taken off its travel so
 				// the thumb still fits the track. Example: travel 273, Value 490, range 1000,
 				// topShift 14 gives 14 + 490*273/1000 = 147.
-				int barHeight_private
+				int travelHeight
 					= barHeight - (scrollerHeight - scrollerCalculatedHeight);
 
-				return topShift + Value * barHeight_private / (Maximum - Minimum);
+				return topShift + Value * travelHeight / (Maximum - Minimum);
 			}
 		}
 		#endregion –асчётные поля поболее сложные
@@ -984,10 +984,8 @@ namespace TalvaTia
 
 				int rTop = scrollerTop;
 
-				Rectangle result = new Rectangle(
+				return new Rectangle(
 					0, rTop, rW, rH);
-
-				return result;
 			}
 		}
 		#endregion »нтегральный (общий) скроллер
@@ -1000,18 +998,14 @@ namespace TalvaTia
 				if (_image_ScrollTop == null)
 					return new Rectangle(0, 0, 0, 0);
 
-				Rectangle result = new Rectangle(
+				return new Rectangle(
 					0, 0, Width, _image_ScrollTop.Height);
-
-				return result;
 			}
 		}
 		private bool OverBarTop(int X, int Y)
 		{
-			bool result = WelvifenTools.OverRectangle(
+			return WelvifenTools.OverRectangle(
 				X, Y, rectBarTop);
-
-			return result;
 		}
 		#endregion ¬ерх бара
 
@@ -1023,18 +1017,14 @@ namespace TalvaTia
 				if (_image_ScrollBottom == null)
 					return new Rectangle(0, 0, 0, 0);
 
-				Rectangle result = new Rectangle(
+				return new Rectangle(
 					0, Height - _image_ScrollBottom.Height, Width, _image_ScrollBottom.Height);
-
-				return result;
 			}
 		}
 		private bool OverBarBottom(int X, int Y)
 		{
-			bool result = WelvifenTools.OverRectangle(
+			return WelvifenTools.OverRectangle(
 				X, Y, rectBarBottom);
-
-			return result;
 		}
 		#endregion Ќиз бара
 
@@ -1048,18 +1038,14 @@ namespace TalvaTia
 
 				int sTop = scrollerTop;
 
-				Rectangle result = new Rectangle(
+				return new Rectangle(
 					0, sTop, Width, _image_ScrollerTop.Height);
-
-				return result;
 			}
 		}
 		private bool OverScrollerTop(int X, int Y)
 		{
-			bool result = WelvifenTools.OverRectangle(
+			return WelvifenTools.OverRectangle(
 				X, Y, rectScrollerTop);
-
-			return result;
 		}
 		#endregion ¬ерх скроллера¤
 
@@ -1071,23 +1057,19 @@ namespace TalvaTia
 				if (_image_ScrollerBottom == null)
 					return new Rectangle(0, 0, 0, 0);
 
-				Rectangle _rectScroller = rectScroller;
+				Rectangle scrollerRect = rectScroller;
 
-				Rectangle result = new Rectangle(
+				return new Rectangle(
 					0,
-					_rectScroller.Bottom - _image_ScrollerBottom.Height,
+					scrollerRect.Bottom - _image_ScrollerBottom.Height,
 					Width,
 					_image_ScrollerBottom.Height);
-
-				return result;
 			}
 		}
 		private bool OverScrollerBottom(int X, int Y)
 		{
-			bool result = WelvifenTools.OverRectangle(
+			return WelvifenTools.OverRectangle(
 				X, Y, rectScrollerBottom);
-
-			return result;
 		}
 		#endregion Ќиз скроллера
 
@@ -1103,26 +1085,22 @@ namespace TalvaTia
 				if (_image_ScrollerBack == null || _image_ScrollerMid == null)
 					return new Rectangle(0, 0, 0, 0);
 
-				Rectangle _rectScroller = rectScroller;
+				Rectangle scrollerRect = rectScroller;
 
 				int topHeight = (_image_ScrollerTop == null ? 0 : _image_ScrollerTop.Height);
-				int bottomHeifht = (_image_ScrollerBottom == null ? 0 : _image_ScrollerBottom.Height);
+				int bottomHeight = (_image_ScrollerBottom == null ? 0 : _image_ScrollerBottom.Height);
 
-				int tp = _rectScroller.Top + topHeight;
+				int tp = scrollerRect.Top + topHeight;
 				int wd = Width;
-				int ht = _rectScroller.Height - topHeight - bottomHeifht;
+				int ht = scrollerRect.Height - topHeight - bottomHeight;
 
-				Rectangle result = new Rectangle(0, tp, wd, ht);
-
-				return result;
+				return new Rectangle(0, tp, wd, ht);
 			}
 		}
 		private bool OverScrollerMid(int X, int Y)
 		{
-			bool result = WelvifenTools.OverRectangle(
+			return WelvifenTools.OverRectangle(
 				X, Y, rectScrollerMid);
-
-			return result;
 		}
 		#endregion —редина скроллера
 		#endregion –асчетные функции расположени¤,попадани¤ элементов
