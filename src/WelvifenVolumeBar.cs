@@ -307,23 +307,23 @@ namespace TalvaTia
 			{
 				// Integer division, so Maximum must differ from Minimum. Value 200 of 0..255 over
 				// 102 pixels gives 80.
-				int smallWidth = (_value - _minimum) * _imageEmpty.Width / (_maximum - _minimum);
+				int filledWidth = (_value - _minimum) * _imageEmpty.Width / (_maximum - _minimum);
 				Rectangle r = indicatorRect;
 
 				// draw full image
-				if (smallWidth > 0)
+				if (filledWidth > 0)
 				{
 					g.DrawImage(_imageFull, 
-						new Rectangle(r.Left, r.Top, smallWidth, _imageFull.Height),
-						new Rectangle(0, 0, smallWidth, _imageFull.Height),
+						new Rectangle(r.Left, r.Top, filledWidth, _imageFull.Height),
+						new Rectangle(0, 0, filledWidth, _imageFull.Height),
 						GraphicsUnit.Pixel);
 				}
 				// draw empty image
-				if (smallWidth < _imageEmpty.Width)
+				if (filledWidth < _imageEmpty.Width)
 				{
 					g.DrawImage(_imageEmpty, 
-						new Rectangle(r.Left + smallWidth, r.Top, _imageEmpty.Width - smallWidth, _imageEmpty.Height),
-						new Rectangle(smallWidth, 0, _imageEmpty.Width - smallWidth, _imageEmpty.Height),
+						new Rectangle(r.Left + filledWidth, r.Top, _imageEmpty.Width - filledWidth, _imageEmpty.Height),
+						new Rectangle(filledWidth, 0, _imageEmpty.Width - filledWidth, _imageEmpty.Height),
 						GraphicsUnit.Pixel);
 				}
 			}
